@@ -40,7 +40,7 @@ public class BossManager : MonoBehaviour {
 		showingBoss = false;
 		levelReachedLastGame = string.Empty;
 
-		gameController = GameController.instace;
+		gameController = GameController.Instance;
 		gameController.OnPlayerUsedSaveMe += OnPlayerUsedSaveMe;
 		gameController.OnGameFinished += OnGameFinished;
 		gameController.OnPlay += OnPlay;

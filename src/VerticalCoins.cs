@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VerticalCoins : MonoBehaviour {
+
+	public int Value;
+}
