@@ -14,9 +14,9 @@ public static class Program {
 		Console.WriteLine("Follower moved to the player's lane: x = " + Scene.Follower.transform.position.x);
 
 		Scene.RunUntil(() => Scene.Bosses.BossHasAppeared);
-		Console.WriteLine("Boss appears, game level " + Scene.Bosses.GameLevel + ", x = " + Scene.Boss.transform.position.x + ", " + ahead() + " ahead");
+		Console.WriteLine("Boss appears, game level " + Scene.Bosses.GameLevel + ", x = " + Scene.Boss.transform.position.x + ", " + Scene.Ahead() + " ahead");
 		Scene.Run(1);
-		Console.WriteLine("Its wheels turn: " + Scene.Boss.gameObject.GetComponentInChildren<BossWheelRotation>().transform.localEulerAngles.x + " degrees; " + ahead() + " ahead");
+		Console.WriteLine("Its wheels turn: " + Scene.Boss.gameObject.GetComponentInChildren<BossWheelRotation>().transform.localEulerAngles.x + " degrees; " + Scene.Ahead() + " ahead");
 		Scene.RunUntil(() => !Scene.Bosses.BossHasAppeared);
 		Console.WriteLine("Boss defeated, game level " + Scene.Bosses.GameLevel);
 
@@ -41,10 +41,6 @@ public static class Program {
 		Scene.Banner.OnStarterPackClicked();
 		Scene.Run(2);
 		showBanner();
-	}
-
-	private static float ahead() {
-		return Scene.Boss.transform.position.z - Scene.Player.transform.position.z;
 	}
 
 	private static void showBanner() {

@@ -14,7 +14,7 @@ public class BossTests : SceneTest {
 		Assert.Contains("Analytics: Game / Level1 / End_ftue", Log);
 		Assert.False(PatternSystem.Instance.ShouldInstantiateItems);
 		Assert.Equal(0, Scene.Boss.transform.position.x);
-		Assert.Equal(40, Ahead(), 3);
+		Assert.Equal(40, Scene.Ahead(), 3);
 	}
 
 	[Fact]
@@ -43,12 +43,12 @@ public class BossTests : SceneTest {
 	public void TheBomberBossFightsFleesLeavesItsRewardAndIsDefeated() {
 		StartBoss();
 		Assert.True(Scene.RunUntil(() => Log.Contains("BossMusic")));
-		Assert.InRange(Ahead(), 19, 20);
+		Assert.InRange(Scene.Ahead(), 19, 20);
 		Assert.True(Scene.RunUntil(() => Log.Contains("Level1_Boss / Start")));
-		float held = Ahead();
+		float held = Scene.Ahead();
 		Assert.InRange(held, 14, 15);
 		Scene.Run(5);
-		Assert.Equal(held, Ahead(), 3);
+		Assert.Equal(held, Scene.Ahead(), 3);
 
 		Assert.True(Scene.RunUntil(() => !Scene.Bosses.BossHasAppeared));
 		string[] story = { "Music plays BossMusic", "Game / Level1_Boss / Start_ftue", "BombModel animator: OnBombLaunched", "Game / Level1_Boss / End_ftue",

@@ -26,10 +26,6 @@ public abstract class SceneTest {
 		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 	}
 
-	protected static float Ahead() {
-		return Scene.Boss.transform.position.z - Scene.Player.transform.position.z;
-	}
-
 	protected void StartBoss() {
 		Scene.Bosses.BossAppearanceProbability = 100;
 		Scene.Game.Play();
