@@ -25,7 +25,7 @@ public class MovementController : MonoBehaviour {
 		if ( targetLane != null ) {
 			float offset = targetLane.CentralLanePosition - position.x;
 			float step = lateralSpeed * Time.deltaTime;
-			position.x += System.Math.Abs(offset) <= step ? offset : System.Math.Sign(offset) * step;
+			position.x = System.Math.Abs(offset) <= step ? targetLane.CentralLanePosition : position.x + System.Math.Sign(offset) * step;
 			if ( position.x == targetLane.CentralLanePosition )
 				targetLane = null;
 		}
