@@ -154,6 +154,8 @@ public class BomberBossBehaviour : BossBehaviour {
 	private void behaviourFinished() {
 		AlleTro.Timer.TimerManager.Instance.RemoveAllTimersFrom ( this );
 		perception.OnEnemyReachedMaximunDistanceToPlayer -= BossDefeated;
+		perception.OnEnemyReachedMinimunDistanceToPlayer -= StartBehaviour;
+		perception.OnEnemyIsInCustomRange -= playBossEntrance;
 		randomMovementBehaviour.StopBehaviour();
 		bombLauncher.StopBehaviour ();
 	}

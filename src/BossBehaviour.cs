@@ -44,6 +44,8 @@ public abstract class BossBehaviour : MonoBehaviour  {
 
 	public void Activate(int difficultyLevel) {
 		difficulty = difficultyLevel;
+		GameController.Instance.GetPlayerController().OnPlayerDead -= OnPlayerDead;
+		GameController.Instance.OnPlayerUsedSaveMe -= OnPlayerUsedSaveMe;
 		GameController.Instance.GetPlayerController().OnPlayerDead += OnPlayerDead;
 		GameController.Instance.OnPlayerUsedSaveMe += OnPlayerUsedSaveMe;
 		gameObject.SetActive(true);

@@ -110,4 +110,15 @@ public class BossTests : SceneTest {
 		Assert.True(Scene.Bosses.BossHasAppeared);
 		Assert.True(Scene.RunUntil(() => Count("Level1_Boss / Start") == 2));
 	}
+
+	[Fact]
+	public void ABossSavedFromWhileApproachingStartsOnceWhenItIsBack() {
+		StartBoss();
+		Scene.Player.Crash();
+		Scene.Game.SaveMe();
+		Assert.True(Scene.RunUntil(() => Log.Contains("Level1_Boss / Start")));
+		Scene.Run(2.1f);
+		Assert.Equal(1, Count("Level1_Boss / Start"));
+		Assert.Equal(1, Count("BombModel animator: OnBombLaunched"));
+	}
 }
