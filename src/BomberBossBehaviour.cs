@@ -42,7 +42,6 @@ public class BomberBossBehaviour : BossBehaviour {
 		movementController = GetComponent<MovementController>();
 		timerManager = AlleTro.Timer.TimerManager.Instance;
 		bombLauncher = GetComponent<BombLauncher> ();
-		timerManager = AlleTro.Timer.TimerManager.Instance;
 		perception = GetComponent<EnemyPerception>();
 
 		rewardInstance = GameObject.Instantiate (rewardPrefab);
@@ -81,7 +80,7 @@ public class BomberBossBehaviour : BossBehaviour {
 	private void launchBomb() {
 		if ( !bossDefeated ) {
 			bombLauncher.OrderBombLaunching ();
-			timerManager.AddTimer ( timeBetweenBombLaunchesOverDifficultyLevel.Evaluate ( (float)difficulty ), launchBomb, this );
+			timerManager.AddTimer ( timeBetweenBombLaunchesOverDifficultyLevel.Evaluate ( difficulty ), launchBomb, this );
 		}
 	}
 
@@ -101,10 +100,10 @@ public class BomberBossBehaviour : BossBehaviour {
 		perception.OnEnemyReachedMinimunDistanceToPlayer -= StartBehaviour;
 		bombLauncher.StartBehaviour();
 		timerManager.AddTimer(
-			bossDurationOverDifficultyLevel.Evaluate ( (float)difficulty ),
+			bossDurationOverDifficultyLevel.Evaluate ( difficulty ),
 			OnBossMaximunTimeReached,
 			this);
-		timerManager.AddTimer ( timeBetweenBombLaunchesOverDifficultyLevel.Evaluate ( (float)difficulty ), launchBomb, this );
+		timerManager.AddTimer ( timeBetweenBombLaunchesOverDifficultyLevel.Evaluate ( difficulty ), launchBomb, this );
 	}
 
 	public void BossDefeated() {
@@ -123,7 +122,7 @@ public class BomberBossBehaviour : BossBehaviour {
 	}
 
 	private void setReward() {
-		rewardInstance.GetComponent<VerticalCoins>().Value = (int)rewardOverDifficultyLevel.Evaluate ( (float)difficulty );
+		rewardInstance.GetComponent<VerticalCoins>().Value = (int)rewardOverDifficultyLevel.Evaluate ( difficulty );
 		rewardInstance.transform.position = transform.position;
 		rewardInstance.SetActive ( true );
 
