@@ -104,7 +104,7 @@ public class ShopBoostBannerController : MonoBehaviour
 
 	private void buyPack(string packId)
 	{
-		AppEventHandler.Instance.OnTransactionFinished += new AppEventHandler.TransactionCompleteEventHandler(this.onTransactionFinished);
+		AppEventHandler.Instance.OnTransactionFinished += this.onTransactionFinished;
 		if (PatternSystem.instance.GetLoadingComplete())
 		{
 			ShopCharacter.instance.buying = true;
@@ -124,6 +124,6 @@ public class ShopBoostBannerController : MonoBehaviour
 			this.boostPack.SetActive(true);
 		}
 		// The handler removes itself after one result, so each buyPack call gets one callback.
-		AppEventHandler.Instance.OnTransactionFinished -= new AppEventHandler.TransactionCompleteEventHandler(this.onTransactionFinished);
+		AppEventHandler.Instance.OnTransactionFinished -= this.onTransactionFinished;
 	}
 }
